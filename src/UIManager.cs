@@ -1,0 +1,102 @@
+using UnityEngine;
+using TMPro;
+using UnityEngine.SceneManagement;
+
+public class UIManager : MonoBehaviour
+{
+    public PlayerController playerController;
+    public TextMeshProUGUI hpText;
+    public TextMeshProUGUI countText;
+    public GameObject pauseMenu;
+    public GameObject winMenu;
+    public GameObject loseMenu;
+
+    private bool isPause;
+    private bool isEndGame;
+
+    private void Start()
+    {
+        // Resets the scale on scene load, since Win, Lose and pause leave it changed.
+        Time.timeScale = 1f;
+        UpdateHP(playerController.GetComponent<PlayerController>().HP);
+        UpdateCount(0);
+    }
+    private void Update()
+    {
+        InputCheck();
+    }
+
+    public void UpdateHP(float hp)
+    {
+        // hpText is already a TMP_Text subtype; GetComponent returns its own component.
+        hpText.GetComponent<TMP_Text>().text = "HP: " + hp.ToString();
+    }
+
+    public void UpdateCount(int count)
+    {
+        countText.GetComponent<TMP_Text>().text = "Count: " + count.ToString();
+    }
+
+    private void InputCheck()
+    {
+        // Pause is disabled after the game ends, so Escape there means return to scene 0 instead.
+        if (Input.GetKeyDown(KeyCode.Escape) && !isEndGame)
+        {
+            if(!isPause)
+            {
+                // The pause only slows time to 7%, so physics and timers keep creeping forward.
+                Time.timeScale = 0.07f;
+                pauseMenu.SetActive(true);
+                isPause = true;
+            }
+            else
+            {
+                Time.timeScale = 1f;
+                pauseMenu.SetActive(false);
+                isPause = false;
+            }
+        }
+
+        if (Input.GetKeyDown(KeyCode.R) && isEndGame)
+        {
+            // R reloads build index 1, the game scene by this layout; Escape loads index 0.
+            SceneManager.LoadScene(1);
+        }
+        if (Input.GetKeyDown(KeyCode.Escape) && isEndGame)
+        {
+            SceneManager.LoadScene(0);
+        }
+        
+        
+    }
+
+    public void Lose()
+    {
+        Time.timeScale = 0f;
+        isEndGame = true;
+        loseMenu.SetActive(true);
+    }
+
+    public void Win()
+    {
+        Time.timeScale = 0f;
+        isEndGame = true;
+        winMenu.SetActive(true);
+    }
+
+
+    public void Pause()
+    {
+        if (!isPause) 
+        {
+            isPause = true;
+            pauseMenu.SetActive(true);
+        }
+        else
+        {
+            isPause = false;
+            pauseMenu.SetActive(false);
+        }
+    }
+   
+}
