@@ -13,9 +13,9 @@ public class EnemyController : MonoBehaviour
 
     public void DropLoot()
     {
-        // Random.Range(0, 100) with ints gives 0..99, and <= adds one value. A rate of 0 still
-        // drops about 1 in 100, and any rate of 99 or more always drops.
-        if (Random.Range(0, 100) <= levelManager.lootDropRate)
+        // Random.Range(0, 100) with ints gives 0..99, so < drops at lootDropRate percent: 0 never
+        // drops, 100 always does.
+        if (Random.Range(0, 100) < levelManager.lootDropRate)
         {
             Instantiate(lifePoint, transform.position, transform.rotation);
         }

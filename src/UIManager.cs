@@ -89,11 +89,13 @@ public class UIManager : MonoBehaviour
     {
         if (!isPause) 
         {
+            Time.timeScale = 0.07f;
             isPause = true;
             pauseMenu.SetActive(true);
         }
         else
         {
+            Time.timeScale = 1f;
             isPause = false;
             pauseMenu.SetActive(false);
         }
