@@ -52,7 +52,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public readonly Transform transform;
         internal readonly List<Component> components = new List<Component>();
-        internal bool awoken;
         internal bool started;
 
         public GameObject(string name)
@@ -175,20 +174,13 @@ namespace UnityEngine
 
         public static void Frame()
         {
-            List<GameObject> live = objects.FindAll(o => o.activeSelf);
-            foreach (GameObject o in live.Where(o => !o.awoken))
-            {
-                o.awoken = true;
-                Send(o, "Awake");
-            }
-            foreach (GameObject o in live.Where(o => !o.started))
-            {
-                o.started = true;
-                Send(o, "Start");
-            }
+            List<GameObject> fresh = objects.FindAll(o => o.activeSelf && !o.started);
+            fresh.ForEach(o => o.started = true);
+            fresh.ForEach(o => Send(o, "Awake"));
+            fresh.ForEach(o => Send(o, "Start"));
             Time.deltaTime = (Application.targetFrameRate > 0 ? 1f / Application.targetFrameRate : 1f / 60f) * Time.timeScale;
             Time.time += Time.deltaTime;
-            live = objects.FindAll(o => o.activeSelf && o.started);
+            List<GameObject> live = objects.FindAll(o => o.activeSelf && o.started);
             if (Time.deltaTime > 0f)
             {
                 live.ForEach(o => Send(o, "FixedUpdate"));
