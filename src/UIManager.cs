@@ -44,8 +44,8 @@ public class UIManager : MonoBehaviour
         {
             if(!isPause)
             {
-                // The pause only slows time to 7%, so physics and timers keep creeping forward.
-                Time.timeScale = 0.07f;
+                // The pause stops time, so physics, enemies and cooldowns wait until it resumes.
+                Time.timeScale = 0f;
                 pauseMenu.SetActive(true);
                 isPause = true;
             }
@@ -89,7 +89,7 @@ public class UIManager : MonoBehaviour
     {
         if (!isPause) 
         {
-            Time.timeScale = 0.07f;
+            Time.timeScale = 0f;
             isPause = true;
             pauseMenu.SetActive(true);
         }

@@ -213,13 +213,17 @@ public class GameTests
     }
 
     [Fact]
-    public void EscapeAndThePauseButtonSlowAndResumeTheGame()
+    public void EscapeAndThePauseButtonStopAndResumeTheGame()
     {
         Run(1);
         Run(1, KeyCode.Escape);
-        Assert.Equal(0.07f, Time.timeScale);
+        Assert.Equal(0f, Time.timeScale);
         Assert.True(UI.pauseMenu.activeSelf);
-        Run(1);
+        float time = Time.time;
+        Run(60, KeyCode.D, KeyCode.Mouse0);
+        Assert.Equal(time, Time.time);
+        Assert.Equal(0f, Player.position.x);
+        Assert.Equal(0, Copies("Bullet"));
         Run(1, KeyCode.Escape);
         Assert.Equal(1f, Time.timeScale);
         Assert.False(UI.pauseMenu.activeSelf);
@@ -229,7 +233,7 @@ public class GameTests
         Assert.Equal(1f, Time.timeScale);
         Assert.False(UI.pauseMenu.activeSelf);
         UI.Pause();
-        Assert.Equal(0.07f, Time.timeScale);
+        Assert.Equal(0f, Time.timeScale);
     }
 
     [Fact]
