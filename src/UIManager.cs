@@ -18,7 +18,7 @@ public class UIManager : MonoBehaviour
     {
         // Resets the scale on scene load, since Win, Lose and pause leave it changed.
         Time.timeScale = 1f;
-        UpdateHP(playerController.GetComponent<PlayerController>().HP);
+        UpdateHP(playerController.HP);
         UpdateCount(0);
     }
     private void Update()
@@ -28,13 +28,12 @@ public class UIManager : MonoBehaviour
 
     public void UpdateHP(float hp)
     {
-        // hpText is already a TMP_Text subtype; GetComponent returns its own component.
-        hpText.GetComponent<TMP_Text>().text = "HP: " + hp.ToString();
+        hpText.text = "HP: " + hp.ToString();
     }
 
     public void UpdateCount(int count)
     {
-        countText.GetComponent<TMP_Text>().text = "Count: " + count.ToString();
+        countText.text = "Count: " + count.ToString();
     }
 
     private void InputCheck()

@@ -149,13 +149,9 @@ namespace UnityEngine
 
 namespace TMPro
 {
-    public class TMP_Text : UnityEngine.MonoBehaviour
+    public class TextMeshProUGUI : UnityEngine.MonoBehaviour
     {
         public string text;
-    }
-
-    public class TextMeshProUGUI : TMP_Text
-    {
     }
 }
 
